@@ -10,4 +10,4 @@ foreach (CharacterBody body in Host.Bodies())
 CharacterBody enemy = Host.Bodies()[1];
 enemy.AddTimedBuff((BuffIndex)18, 8);
 enemy.RecalculateStats();
-Console.WriteLine($"Enemy armor, base 0, with buff 18: {enemy.armor}");
+Console.WriteLine($"Enemy armor with buff 18: {enemy.armor}");

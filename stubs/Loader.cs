@@ -1,4 +1,4 @@
-// Stand-in for BepInEx, R2API and the MonoMod hooks (a hooked method runs its hook in its place).
+// Stand-in for BepInEx, R2API and the MonoMod hooks (a hooked method runs its hook instead).
 using System;
 using System.Collections.Generic;
 using Body = RoR2.CharacterBody;

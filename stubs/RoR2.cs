@@ -1,4 +1,4 @@
-// Stand-in for the game (RoR2, EntityStates): only what the plugin and its host use.
+// Stand-in for the game (RoR2, EntityStates).
 using System;
 using System.Linq;
 using RoR2;
@@ -12,8 +12,8 @@ namespace RoR2
 
     public enum TeamIndex
     {
-        Player,
-        Monster
+        Monster,
+        Player
     }
 
     public class CharacterBody : Component
@@ -35,7 +35,7 @@ namespace RoR2
 
     public class HealthComponent : Component
     {
-        public float health = 100;
+        public float health;
         public float combinedHealthFraction => health / 100;
         public CharacterBody body => GetComponent<CharacterBody>();
     }
@@ -78,7 +78,7 @@ namespace RoR2
 
     public class InputBankTest : Component
     {
-        public Vector3? aimHit; // where the scene stops the aim ray
+        public Vector3? aimHit;
 
         public bool GetAimRaycast(float maxDistance, out RaycastHit hitInfo)
         {
@@ -169,7 +169,7 @@ namespace EntityStates.BeetleQueenMonster
         public GameObject gameObject;
         public BullseyeSearch enemySearch = new BullseyeSearch();
         public CharacterBody characterBody => gameObject.GetComponent<CharacterBody>();
-        public TeamComponent teamComponent => gameObject.GetComponent<TeamComponent>();
+        public TeamComponent teamComponent => characterBody.teamComponent;
         public InputBankTest inputBank => gameObject.GetComponent<InputBankTest>();
 
         public Ray GetAimRay() => new Ray { origin = characterBody.transform.position };

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: a scene of every GameObject made, point colliders, assets by path.
+// Stand-in for the Unity engine: a scene of every GameObject made, assets by path.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -72,7 +72,7 @@ namespace UnityEngine
 
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static float Distance(Vector3 a, Vector3 b) => (float)System.Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z));
-        public override string ToString() => $"({x:0.#}, {y:0.#}, {z:0.#})";
+        public override string ToString() => $"({x}, {y}, {z})";
     }
 
     public struct Ray
@@ -88,15 +88,14 @@ namespace UnityEngine
     public static class Physics
     {
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) => Object.FindObjectsOfType<Collider>()
-            .Where(collider => Vector3.Distance(collider.transform.position, position) <= radius)
-            .ToArray();
+            .Where(collider => Vector3.Distance(collider.transform.position, position) <= radius).ToArray();
     }
 
     public static class Resources
     {
         public static Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
-        public static T Load<T>(string path) where T : Object => (T)assets[path];
+        public static T Load<T>(string path) where T : Object => (T)Load(path);
 
         public static Object Load(string path) => assets[path];
     }
