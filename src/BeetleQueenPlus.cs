@@ -76,7 +76,6 @@ namespace BeetleQueenReloaded
 
         private void SummonEggs_SummonEgg(On.EntityStates.BeetleQueenMonster.SummonEggs.orig_SummonEgg orig, SummonEggs self)
         {
-            RaycastHit raycastHit;
             orig(self);
             // Spawning and buffs run only on the server; clients still run the original egg summon
             // above.
@@ -91,13 +90,13 @@ namespace BeetleQueenReloaded
                 {
                     // Falls back to the aim origin when the aim raycast hits nothing.
                     Vector3 searchPosition = self.GetAimRay().origin;
-                    if (self.inputBank.GetAimRaycast(float.PositiveInfinity, out raycastHit))
+                    if (self.inputBank.GetAimRaycast(float.PositiveInfinity, out RaycastHit raycastHit))
                     {
                         searchPosition = raycastHit.point;
                     }
                     self.enemySearch.searchOrigin = searchPosition;
                     self.enemySearch.RefreshCandidates();
-                    HurtBox target = self.enemySearch.GetResults().FirstOrDefault<HurtBox>();
+                    HurtBox target = self.enemySearch.GetResults().FirstOrDefault();
                     // With no target found, the guard is placed around the queen herself.
                     Transform spawnOnTarget = (target && target.healthComponent) ? target.healthComponent.body.coreTransform : self.characterBody.coreTransform;
                     if (spawnOnTarget)
@@ -109,17 +108,15 @@ namespace BeetleQueenReloaded
                                 minDistance = 3f,
                                 maxDistance = 20f,
                                 spawnOnTarget = spawnOnTarget
-                            }, RoR2Application.rng)
-                        {
-                        };
+                            }, RoR2Application.rng);
                         directorSpawnRequest.summonerBodyObject = self.gameObject;
                         // Appends to any existing callback instead of replacing it. The spawned
                         // guard copies the queen's equipment.
-                        directorSpawnRequest.onSpawnedServer = (System.Action<SpawnCard.SpawnResult>)System.Delegate.Combine(directorSpawnRequest.onSpawnedServer, (System.Action<SpawnCard.SpawnResult>)delegate (SpawnCard.SpawnResult spawnResult)
+                        directorSpawnRequest.onSpawnedServer += delegate (SpawnCard.SpawnResult spawnResult)
                         {
                             // Assumes the spawned object carries an Inventory component.
                             spawnResult.spawnedInstance.GetComponent<Inventory>().CopyEquipmentFrom(self.characterBody.inventory);
-                        });
+                        };
                         DirectorCore.instance.TrySpawnObject(directorSpawnRequest);
                     }
                 }
@@ -129,7 +126,7 @@ namespace BeetleQueenReloaded
 
                 // Radius scales with the queen's x scale, e.g. scale 1.5 gives a 120 unit sphere.
                 // Several hurtboxes can belong to one body, so the loop dedupes by body.
-                Collider[] beetlecolliders = Physics.OverlapSphere(self.characterBody.gameObject.transform.position, 80f * (self.characterBody.gameObject.transform.localScale.x / 1f), LayerIndex.entityPrecise.mask);
+                Collider[] beetlecolliders = Physics.OverlapSphere(self.characterBody.gameObject.transform.position, 80f * self.characterBody.gameObject.transform.localScale.x, LayerIndex.entityPrecise.mask);
                 for (int i = 0; i < beetlecolliders.Length; i++)
                 {
                     HurtBox component = beetlecolliders[i].GetComponent<HurtBox>();
