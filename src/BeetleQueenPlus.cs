@@ -134,8 +134,7 @@ namespace BeetleQueenReloaded
                     {
                         if (component.healthComponent.body && component.healthComponent.body.teamComponent && component.healthComponent.body.teamComponent.teamIndex == self.teamComponent.teamIndex)
                         {
-                            string bbb = component.healthComponent.body.baseNameToken;
-                            switch (bbb)
+                            switch (component.healthComponent.body.baseNameToken)
                             {
                                 case "BEETLE_BODY_NAME":
                                     {
