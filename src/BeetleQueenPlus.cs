@@ -129,26 +129,26 @@ namespace BeetleQueenReloaded
                 Collider[] beetlecolliders = Physics.OverlapSphere(self.characterBody.gameObject.transform.position, 80f * self.characterBody.gameObject.transform.localScale.x, LayerIndex.entityPrecise.mask);
                 for (int i = 0; i < beetlecolliders.Length; i++)
                 {
-                    HurtBox component = beetlecolliders[i].GetComponent<HurtBox>();
-                    if (component && component.healthComponent && component.healthComponent.body)
+                    HurtBox hurtBox = beetlecolliders[i].GetComponent<HurtBox>();
+                    if (hurtBox && hurtBox.healthComponent && hurtBox.healthComponent.body)
                     {
-                        if (component.healthComponent.body && component.healthComponent.body.teamComponent && component.healthComponent.body.teamComponent.teamIndex == self.teamComponent.teamIndex)
+                        if (hurtBox.healthComponent.body && hurtBox.healthComponent.body.teamComponent && hurtBox.healthComponent.body.teamComponent.teamIndex == self.teamComponent.teamIndex)
                         {
-                            switch (component.healthComponent.body.baseNameToken)
+                            switch (hurtBox.healthComponent.body.baseNameToken)
                             {
                                 case "BEETLE_BODY_NAME":
                                     {
-                                        if (!beetlesTargeted.Contains(component.healthComponent.body))
+                                        if (!beetlesTargeted.Contains(hurtBox.healthComponent.body))
                                         {
-                                            beetlesTargeted.Add(component.healthComponent.body);
+                                            beetlesTargeted.Add(hurtBox.healthComponent.body);
                                         }
                                         break;
                                     }
                                 case "BEETLEGUARD_BODY_NAME":
                                     {
-                                        if (!beetlesTargeted.Contains(component.healthComponent.body))
+                                        if (!beetlesTargeted.Contains(hurtBox.healthComponent.body))
                                         {
-                                            beetlesTargeted.Add(component.healthComponent.body);
+                                            beetlesTargeted.Add(hurtBox.healthComponent.body);
                                         }
                                         break;
                                     }
